@@ -46,9 +46,9 @@ public static class TreeExtensions
 	public static bool Contains<TMNode>(this in NodeTree<TMNode> tree, Node<TMNode> node)
 	{
 		int num = (int)(node.Handle & Node<TMNode>.HandleBits.IndexMask);
-		// A node is accepted either when its parent slot equals it or when that slot holds
-		// anything other than NullNode; an index of -1 or past the parent table is rejected first.
-		return num != -1 && num < tree.Parents.Length && (tree.Parents[num] == node || tree.Parents[num] != NodeTree<TMNode>.NullNode);
+		// A node is accepted only when its parent slot equals it and holds something other than
+		// NullNode, so a stale handle is not; an index of -1 or past the parent table is rejected first.
+		return num != -1 && num < tree.Parents.Length && (tree.Parents[num] == node && tree.Parents[num] != NodeTree<TMNode>.NullNode);
 	}
 
 	public static Node<TMNode> TakeNext<TMNode>(this ref NodeTree<TMNode> tree)

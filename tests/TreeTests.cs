@@ -10,12 +10,12 @@ public class TreeTests
 		return new Node<string>("n" + index, (Node<string>.HandleBits)index);
 	}
 
-	// Root maps index i to node i + 1, so a wrong slot shows; node 3 is not contained.
+	// Root maps index i to node i + 1, so a wrong slot shows; node 0 is contained, node 3 is not.
 	private static NodeTree<string> Tree()
 	{
 		return TreeExtensions.Create(
 			new NodeLink<string>(N(1), N(2), N(3), N(0)),
-			new NodeMap<string, Node<string>>(N(1), N(2), N(3), Invalid),
+			new NodeMap<string, Node<string>>(N(0), N(2), N(3), Invalid),
 			new NodeMap<string, ChildList<Node<string>>>(new ChildList<Node<string>>(N(1), N(2)), new ChildList<Node<string>>(), new ChildList<Node<string>>(), new ChildList<Node<string>>(N(0), N(1), N(2), N(3))));
 	}
 
@@ -35,7 +35,8 @@ public class TreeTests
 	public void Contains()
 	{
 		NodeTree<string> tree = Tree();
-		Assert.True(tree.Contains(N(1)));
+		Assert.True(tree.Contains(N(0)));
+		Assert.False(tree.Contains(new Node<string>("stale", (Node<string>.HandleBits)(1L << 32))));
 		Assert.False(tree.Contains(N(3)));
 		Assert.False(tree.Contains(Invalid));
 		Assert.False(tree.Contains(N(4)));
@@ -45,8 +46,8 @@ public class TreeTests
 	public void TryGetParent()
 	{
 		NodeTree<string> tree = Tree();
-		Assert.True(tree.TryGetParent(N(2), out Node<string> parent));
-		Assert.Equal(N(0), parent);
+		Assert.True(tree.TryGetParent(N(0), out Node<string> parent));
+		Assert.Equal(N(1), parent);
 		Assert.False(tree.TryGetParent(N(3), out parent));
 		Assert.Equal(default(Node<string>), parent);
 	}
