@@ -45,10 +45,10 @@ public static class TreeExtensions
 
 	public static bool Contains<TMNode>(this in NodeTree<TMNode> tree, Node<TMNode> node)
 	{
-		int num = (int)(node.Handle & Node<TMNode>.HandleBits.IndexMask);
+		int index = (int)(node.Handle & Node<TMNode>.HandleBits.IndexMask);
 		// A node is accepted only when its parent slot equals it and holds something other than
 		// NullNode, so a stale handle is not; an index of -1 or past the parent table is rejected first.
-		return num != -1 && num < tree.Parents.Length && (tree.Parents[num] == node && tree.Parents[num] != NodeTree<TMNode>.NullNode);
+		return index != -1 && index < tree.Parents.Length && (tree.Parents[index] == node && tree.Parents[index] != NodeTree<TMNode>.NullNode);
 	}
 
 	public static Node<TMNode> TakeNext<TMNode>(this ref NodeTree<TMNode> tree)
@@ -89,8 +89,8 @@ public static class TreeExtensions
 
 	public static int GetChildCount<TMNode>(this in NodeTree<TMNode> tree, Node<TMNode> node)
 	{
-		int num = (int)(node.Handle & Node<TMNode>.HandleBits.IndexMask);
-		if (num == -1)
+		int index = (int)(node.Handle & Node<TMNode>.HandleBits.IndexMask);
+		if (index == -1)
 		{
 			return 0;
 		}
@@ -99,7 +99,7 @@ public static class TreeExtensions
 		{
 			// int.MaxValue marks the end of a child row, so the count is the position of the first
 			// such marker.
-			if (tree.Children[num, i] == int.MaxValue)
+			if (tree.Children[index, i] == int.MaxValue)
 			{
 				return i;
 			}
@@ -116,14 +116,14 @@ public static class TreeExtensions
 
 	public static NodeCursor<Node<TMNode>, ChildList<Node<TMNode>>.Slot> GetChildren<TMNode>(this in NodeTree<TMNode> tree, Node<TMNode> node)
 	{
-		int num = (int)(node.Handle & Node<TMNode>.HandleBits.IndexMask);
-		return new NodeCursor<Node<TMNode>, ChildList<Node<TMNode>>.Slot>(tree.Root[tree.Parents[num]], tree.Children.GetRow(num));
+		int index = (int)(node.Handle & Node<TMNode>.HandleBits.IndexMask);
+		return new NodeCursor<Node<TMNode>, ChildList<Node<TMNode>>.Slot>(tree.Root[tree.Parents[index]], tree.Children.GetRow(index));
 	}
 
 	internal static void SetLink<TMNode>(this ref NodeTree<TMNode> tree, Node<TMNode> node, Node<TMNode> other)
 	{
-		int num = (int)(node.Handle & Node<TMNode>.HandleBits.IndexMask);
-		tree.Root[tree.Parents[num]] = other;
+		int index = (int)(node.Handle & Node<TMNode>.HandleBits.IndexMask);
+		tree.Root[tree.Parents[index]] = other;
 	}
 
 	internal static void CopyParent<TMNode>(this ref NodeTree<TMNode> tree, Node<TMNode> node, Node<TMNode> other)
